@@ -12,8 +12,6 @@ using System.Reflection;
 using BepInEx;
 using BepInEx.Configuration;
 using HarmonyLib;
-using Photon.Pun.Demo.PunBasics;
-using UnityEngine.UI;
 using BepInEx.Bootstrap;
 using OutwardBasicChatCommands.Utility.Data;
 using static Item;
@@ -22,7 +20,6 @@ using OutwardBasicChatCommands.Utility.Enums;
 using OutwardModsCommunicator;
 using OutwardModsCommunicator.EventBus;
 using OutwardBasicChatCommands.Events;
-using NodeCanvas.Tasks.Actions;
 
 namespace OutwardBasicChatCommands
 {

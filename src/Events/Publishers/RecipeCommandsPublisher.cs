@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using OutwardBasicChatCommands.Utility;
 using OutwardBasicChatCommands.Utility.Enums;
 using OutwardBasicChatCommands.Utility.Helpers;
 
@@ -28,7 +27,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 { "short", ("Optional. If true (default), shows only count of recipes. Pass --short=false to list every recipe.", "true") }
             };
             EventBusPublisherHelpers.PublishCommand("recipes", args, RecipesInformation,
-                "Provides information about all crafting recipes. Requires debug mode.", isDebugReq: true);
+                "Provides information about all crafting recipes. Requires debug mode.", requiresDebugMode: true);
         }
 
         public static void RecipesInformation(Character character, Dictionary<string, string> arguments)
@@ -72,7 +71,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
             // blank value as an error.
             EventBusPublisherHelpers.PublishCommand("learnRecipe", args, LearnRecipe,
                 "Learns a specific recipe by name or ID, or every recipe with '*'. Shows character notification. Requires debug mode.",
-                isDebugReq: true);
+                requiresDebugMode: true);
         }
 
         public static void LearnRecipe(Character character, Dictionary<string, string> arguments)
@@ -158,7 +157,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
             };
             EventBusPublisherHelpers.PublishCommand("forgetRecipe", args, ForgetRecipe,
                 "Forgets recipes: specific by name/ID, 'all' for command-learned only, 'absoluteAll' for all learned. Shows notifications. Requires debug mode.",
-                isDebugReq: true);
+                requiresDebugMode: true);
         }
 
         public static void ForgetRecipe(Character character, Dictionary<string, string> arguments)

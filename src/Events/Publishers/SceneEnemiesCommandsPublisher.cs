@@ -4,7 +4,6 @@
  * bare count. Selection and printing are done by SceneEnemiesSelector and SceneEnemiesPrinter.
  */
 using System.Collections.Generic;
-using OutwardBasicChatCommands.Utility;
 using OutwardBasicChatCommands.Utility.Helpers;
 
 namespace OutwardBasicChatCommands.Events.Publishers
@@ -26,7 +25,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 SceneEnemies,
                 "Lists every AI-controlled enemy in the current area with its health and boss category (Story/Arena/Pawn). " +
                 "--short=\"true\" prints only the total count. --select=<Nr.> copies that row to the clipboard.",
-                isDebugReq: false);
+                requiresDebugMode: false);
         }
 
         public static void SceneEnemies(Character character, Dictionary<string, string> arguments)

@@ -5,7 +5,6 @@
  * a message that is logged as an error.
  */
 using System.Collections.Generic;
-using OutwardBasicChatCommands.Utility;
 using OutwardBasicChatCommands.Utility.Enums;
 using OutwardBasicChatCommands.Utility.Helpers;
 
@@ -16,7 +15,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
         public static void SendAddSeasonsCommand()
         {
             // Registered with an empty argument table, so /seasons takes no options.
-            EventBusPublisherHelpers.PublishCommand("seasons", new Dictionary<string, (string, string)>(), SeasonsCommand, "Lists all available seasons and current season progress. Requires debug mode.", isDebugReq: true);
+            EventBusPublisherHelpers.PublishCommand("seasons", new Dictionary<string, (string, string)>(), SeasonsCommand, "Lists all available seasons and current season progress. Requires debug mode.", requiresDebugMode: true);
         }
 
         public static void SendAddSetSeasonCommand()
@@ -27,7 +26,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
             {
                 { "season", ("Zero-based index or season name shown by /seasons, e.g. 2.", null) }
             };
-            EventBusPublisherHelpers.PublishCommand("setSeason", args, SetSeasonCommand, "Sets the current season. Requires debug mode.", isDebugReq: true);
+            EventBusPublisherHelpers.PublishCommand("setSeason", args, SetSeasonCommand, "Sets the current season. Requires debug mode.", requiresDebugMode: true);
         }
 
         public static void SeasonsCommand(Character character, Dictionary<string, string> arguments)

@@ -109,7 +109,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
         }
 
         /// <summary>
-        /// The command is registered with requireDebugMode, which restricts learn, forget and use
+        /// The command is registered with requiresDebugMode, which restricts learn, forget and use
         /// to debug mode.
         /// </summary>
         public static void SendAddLearnSkillCommand()
@@ -124,7 +124,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 arguments,
                 LearnSkill,
                 "Learns a specific skill by name or ItemID, or every skill with '*'. Session only. Requires debug mode.",
-                requireDebugMode: true);
+                requiresDebugMode: true);
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 arguments,
                 ForgetSkill,
                 "Forgets a specific skill by name or ItemID, or every learned skill with '*'. Session only. Requires debug mode.",
-                requireDebugMode: true);
+                requiresDebugMode: true);
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 arguments,
                 UseSkill,
                 "Uses a learned skill by name or ItemID. Requires debug mode.",
-                requireDebugMode: true);
+                requiresDebugMode: true);
         }
 
         /// <summary>

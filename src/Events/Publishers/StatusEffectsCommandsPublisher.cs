@@ -46,7 +46,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 dict,
                 StatusEffectsInformation,
                 "Lists status effects active on the character, optionally filtered. Lists each one at its level by default; --short=\"true\" shows only counts. Requires debug mode.",
-                requiresDebug: true
+                requiresDebugMode: true
             );
         }
 
@@ -82,7 +82,7 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 dict,
                 StatusEffectsAllInformation,
                 "Lists every status effect in the game (the full catalogue) with levels and a total count. --short=\"true\" prints only the count. Requires debug mode.",
-                requiresDebug: true
+                requiresDebugMode: true
             );
         }
 
@@ -115,14 +115,14 @@ namespace OutwardBasicChatCommands.Events.Publishers
             };
 
             // The commands that change the character (addStatus, removeStatus, cleanse) add
-            // requiresCheats on top of requiresDebug.
+            // isCheatCommand on top of requiresDebugMode.
             EventBusPublisherHelpers.PublishCommand(
                 "addStatus",
                 dict,
                 AddStatusEffect,
                 "Applies status effects by identifier or name, optionally at a specific level. '*' applies every status effect; --list applies several at once. Requires debug mode.",
-                requiresDebug: true,
-                requiresCheats: true
+                requiresDebugMode: true,
+                isCheatCommand: true
             );
         }
 
@@ -215,8 +215,8 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 dict,
                 RemoveStatusEffect,
                 "Removes active status effects by identifier or name; '*' removes every active one; --list removes several at once. Omit the name to list them. Requires debug mode.",
-                requiresDebug: true,
-                requiresCheats: true
+                requiresDebugMode: true,
+                isCheatCommand: true
             );
         }
 
@@ -318,8 +318,8 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 dict,
                 CleanseStatusEffects,
                 "Cleanses negative or all purgeable status effects from character. Requires debug mode.",
-                requiresDebug: true,
-                requiresCheats: true
+                requiresDebugMode: true,
+                isCheatCommand: true
             );
         }
 

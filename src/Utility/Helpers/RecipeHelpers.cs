@@ -6,7 +6,6 @@
  * builder and a totals line to ChatHelpers.PrintList.
  */
 using System;
-using Crafting;
 using OutwardBasicChatCommands.Utility.Data;
 using OutwardBasicChatCommands.Utility.Enums;
 using System.Collections.Generic;
