@@ -55,6 +55,13 @@ namespace OutwardBasicChatCommands
             Log = base.Logger;
             LogMessage($"Hello world from {OBCC.NAME} {OBCC.VERSION}!");
 
+            // ====
+            // Setup config
+            // ====
+
+            MaxDistanceToStartFollow = Config.Bind("Follow", "MaxDistanceToStartFollow", 3,
+                "Distance from the followed character beyond which a following character walks towards it.");
+
             // ==== 
             // Setup harmony
             // ====
