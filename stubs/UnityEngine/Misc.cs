@@ -62,12 +62,6 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => _active;
 
-        public static bool SetActiveScene(Scene scene)
-        {
-            _active = scene;
-            return true;
-        }
-
         public static Scene CreateScene(string sceneName)
         {
             var scene = new Scene { handle = Scenes.Max(s => s.handle) + 1, name = sceneName };

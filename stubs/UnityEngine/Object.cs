@@ -13,8 +13,7 @@ namespace UnityEngine
     public enum HideFlags
     {
         None = 0,
-        HideInHierarchy = 1,
-        DontSave = 52
+        HideInHierarchy = 1
     }
 
     public class Object
@@ -48,8 +47,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-
-        public static implicit operator bool(Object obj) => obj != null;
 
         public override bool Equals(object other) => other is Object o && this == o;
 
