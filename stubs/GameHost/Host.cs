@@ -19,6 +19,7 @@ using BepInEx;
 using BepInEx.Bootstrap;
 using OutwardBasicChatCommands;
 using OutwardBasicChatCommands.Utility.Enums;
+using OutwardBasicChatCommands.Utility.Helpers;
 using OutwardModsCommunicator.EventBus;
 using UnityEngine;
 
@@ -86,13 +87,13 @@ namespace GameHost
             var name = line.Substring(1).Split(' ')[0];
             if (!Commands.TryGetValue(name, out var payload))
             {
-                panel.ChatMessageReceived("System", $"Unknown command '/{name}'!");
+                panel.ChatMessageReceived(ChatHelpers.SystemSender, $"Unknown command '/{name}'!");
                 return;
             }
 
             if (!DebugMode && (Flag(payload, ChatCommandsManagerParams.CommandRequiresDebugMode) || Flag(payload, ChatCommandsManagerParams.IsCheatCommand)))
             {
-                panel.ChatMessageReceived("System", $"Command '/{name}' requires debug mode!");
+                panel.ChatMessageReceived(ChatHelpers.SystemSender, $"Command '/{name}' requires debug mode!");
                 return;
             }
 
