@@ -30,12 +30,14 @@ public class PluginTests : HostTest
     [Fact]
     public void FullListRaisesTheChatCapAndShortPrintPutsTheRecordedOneBack()
     {
-        Host.Panel.MaxMessageCount = 3;
+        Host.Panel.MaxMessageCount = 5;
         Assert.Equal(new[] { "Hero: hello" }, Run("hello"));
-        Assert.Equal(3, ChatMaxMessagesTracker.GetTrackedDefaultMax());
+        Assert.Equal(5, ChatMaxMessagesTracker.GetTrackedDefaultMax());
+        ChatMaxMessagesTracker.Reset();
+        Host.Panel.MaxMessageCount = 3;
         Assert.Equal(9, Run("/recipes --short=false").Length);
         Assert.Equal(int.MaxValue, Host.Panel.MaxMessageCount);
-        Run("/recipes");
+        Run("hello", "/recipes");
         Assert.Equal(3, Host.Panel.MaxMessageCount);
         Assert.Equal(3, ChatMaxMessagesTracker.GetTrackedDefaultMax());
     }

@@ -49,8 +49,10 @@ public class RulesTests : HostTest
             Err("Invalid list entry '|2': missing status effect name!"),
             Err("Invalid list entry 'rage|x': level must be a non-negative integer!"),
             Warn("Rage: level ignored (max level is 4)"), Ok("'Rage' levelled to 1/4!"),
-            Err("Rage was levelled to 0 and has ended.")
-        }, Run("/addStatus --list=\"Blessed |2\"", "/addStatus --list=\"rage|x\"", "/addStatus --name=Rage --level=9", "/addStatus --name=Rage --level=0"));
+            Err("Rage was levelled to 0 and has ended."),
+            Warn("Poisoned: level ignored (not level-based)"), Ok("Applied 'Poisoned' (stacks 2)!")
+        }, Run("/addStatus --list=\"Blessed |2\"", "/addStatus --list=\"rage|x\"", "/addStatus --name=Rage --level=9", "/addStatus --name=Rage --level=0",
+            "/addStatus --name=Poisoned --level=2"));
         Assert.Equal(new[] { "Poisoned", "Cursed", "Blessed" }, Active);
     }
 

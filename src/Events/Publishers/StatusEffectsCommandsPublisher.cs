@@ -438,18 +438,19 @@ namespace OutwardBasicChatCommands.Events.Publishers
                 ChatHelpers.SendChatLog(panel, levelWarning, ChatLogStatus.Warning);
 
             var name = active.StatusName ?? active.IdentifierName;
-            if (!level.HasValue)
+            if (!level.HasValue || !StatusEffectInflictor.IsLevelBased(active))
             {
                 // Without a requested level, level-based effects show current over maximum (for
-                // example "at level 2/4") and other effects show their stack count.
+                // example "at level 2/4"); other effects, which have no level to set, show their
+                // stack count.
                 var suffix = StatusEffectInflictor.IsLevelBased(active) ? $"at level {active.CurrentLevel}/{StatusEffectInflictor.GetMaxLevel(active)}" : $"(stacks {active.StackCount})";
 
                 ChatHelpers.SendChatLog(panel, $"Applied '{name}' {suffix}!", ChatLogStatus.Success);
                 return;
             }
 
-            // This shows the effect's actual CurrentLevel, which after an ignored-level warning is
-            // the level from the inflict rather than the one requested.
+            // This shows the level-based effect's actual CurrentLevel, which after an ignored-level
+            // warning is the level from the inflict rather than the one requested.
             ChatHelpers.SendChatLog(panel, $"'{name}' levelled to {active.CurrentLevel}/{StatusEffectInflictor.GetMaxLevel(active)}!", ChatLogStatus.Success);
         }
 

@@ -68,6 +68,8 @@ namespace OutwardBasicChatCommands.Utility.Helpers
                 return;
             }
 
+            // The game's cap is recorded before it is raised, so a short print can put it back.
+            ChatMaxMessagesTracker.TrackCurrentValue(panel);
             panel.MaxMessageCount = int.MaxValue;
             if (header != null)
                 SendChatLog(panel, header, ChatLogStatus.Info);
