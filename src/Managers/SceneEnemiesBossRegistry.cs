@@ -114,17 +114,13 @@ public static class SceneEnemiesBossRegistry
         
         // Example: UID "abc" in area "Old Fort" gives "abc_Old_Fort", matching a registered enemy
         // with ID "abc" and GameLocation "Old Fort".
-        var identifier = character.UID.Value + "_" + FixAreaNameForCode(areaName);
-
-        return identifier;
+        return character.UID.Value + "_" + FixAreaNameForCode(areaName);
     }
 
     public static string GetIdentificatorFromEnemyIdentification(EnemyIdentificationData enemy)
     {
         // An empty GameLocation still adds the underscore, giving a key such as "abc_".
-        var name = enemy.ID + "_" + FixAreaNameForCode(enemy.GameLocation);
-
-        return name;
+        return enemy.ID + "_" + FixAreaNameForCode(enemy.GameLocation);
     }
 
     /// <summary>
